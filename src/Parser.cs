@@ -821,5 +821,1007 @@ namespace CSharpParser
             }
             return res;
         }
+
+        private Nemerle.Peg.SourceSnapshot _parsingSource;
+
+        private int __GENERATED_PEG__Memeoize_Pos__castOperator__;
+        private int __GENERATED_PEG__Memeoize_End__castOperator__;
+        private Nemerle.Peg.Located __GENERATED_PEG__Memeoize_Res__castOperator__;
+        private int __GENERATED_PEG__MaxRollback___castOperator__;
+        private int __GENERATED_PEG__Memeoize_Pos__castSuffix_1__;
+        private int __GENERATED_PEG__Memeoize_End__castSuffix_1__;
+        private Expr __GENERATED_PEG__Memeoize_Res__castSuffix_1__;
+        private int __GENERATED_PEG__MaxRollback___castSuffix_1__;
+        private int __GENERATED_PEG__Memeoize_Pos__castSuffix_2__;
+        private int __GENERATED_PEG__Memeoize_End__castSuffix_2__;
+        private Expr __GENERATED_PEG__Memeoize_Res__castSuffix_2__;
+        private int __GENERATED_PEG__MaxRollback___castSuffix_2__;
+        private int __GENERATED_PEG__Memeoize_Pos__castSuffix_3__;
+        private int __GENERATED_PEG__Memeoize_End__castSuffix_3__;
+        private Expr __GENERATED_PEG__Memeoize_Res__castSuffix_3__;
+        private int __GENERATED_PEG__MaxRollback___castSuffix_3__;
+        private int __GENERATED_PEG__Memeoize_Pos__anyTypeWithSpecifier__;
+        private int __GENERATED_PEG__Memeoize_End__anyTypeWithSpecifier__;
+        private Expr __GENERATED_PEG__Memeoize_Res__anyTypeWithSpecifier__;
+        private int __GENERATED_PEG__MaxRollback___anyTypeWithSpecifier__;
+        private int __GENERATED_PEG__Memeoize_Pos__anyTypeWithSpecifier_1__;
+        private int __GENERATED_PEG__Memeoize_End__anyTypeWithSpecifier_1__;
+        private Expr __GENERATED_PEG__Memeoize_Res__anyTypeWithSpecifier_1__;
+        private int __GENERATED_PEG__MaxRollback___anyTypeWithSpecifier_1__;
+        private int __GENERATED_PEG__Memeoize_Pos__anyTypeWithSpecifier_2__;
+        private int __GENERATED_PEG__Memeoize_End__anyTypeWithSpecifier_2__;
+        private Expr __GENERATED_PEG__Memeoize_Res__anyTypeWithSpecifier_2__;
+        private int __GENERATED_PEG__MaxRollback___anyTypeWithSpecifier_2__;
+        private int __GENERATED_PEG__Memeoize_Pos__fromClause_1__;
+        private int __GENERATED_PEG__Memeoize_End__fromClause_1__;
+        private QueryExpr __GENERATED_PEG__Memeoize_Res__fromClause_1__;
+        private int __GENERATED_PEG__MaxRollback___fromClause_1__;
+        private int __GENERATED_PEG__Memeoize_Pos__fromClause_2__;
+        private int __GENERATED_PEG__Memeoize_End__fromClause_2__;
+        private QueryExpr __GENERATED_PEG__Memeoize_Res__fromClause_2__;
+        private int __GENERATED_PEG__MaxRollback___fromClause_2__;
+        private int __GENERATED_PEG__Memeoize_Pos__identifier__;
+        private int __GENERATED_PEG__Memeoize_End__identifier__;
+        private Identifier __GENERATED_PEG__Memeoize_Res__identifier__;
+        private int __GENERATED_PEG__MaxRollback___identifier__;
+        private int __GENERATED_PEG__Memeoize_Pos__predefinedType__;
+        private int __GENERATED_PEG__Memeoize_End__predefinedType__;
+        private Expr __GENERATED_PEG__Memeoize_Res__predefinedType__;
+        private int __GENERATED_PEG__MaxRollback___predefinedType__;
+        private int __GENERATED_PEG__Memeoize_Pos__typeName__;
+        private int __GENERATED_PEG__Memeoize_End__typeName__;
+        private Expr __GENERATED_PEG__Memeoize_Res__typeName__;
+        private int __GENERATED_PEG__MaxRollback___typeName__;
+        private int __GENERATED_PEG__Memeoize_Pos__anyType__;
+        private int __GENERATED_PEG__Memeoize_End__anyType__;
+        private Expr __GENERATED_PEG__Memeoize_Res__anyType__;
+        private int __GENERATED_PEG__MaxRollback___anyType__;
+        private int __GENERATED_PEG__Memeoize_Pos__primaryExpression__;
+        private int __GENERATED_PEG__Memeoize_End__primaryExpression__;
+        private Expr __GENERATED_PEG__Memeoize_Res__primaryExpression__;
+        private int __GENERATED_PEG__MaxRollback___primaryExpression__;
+        private int __GENERATED_PEG__Memeoize_Pos__unaryExpression__;
+        private int __GENERATED_PEG__Memeoize_End__unaryExpression__;
+        private Expr __GENERATED_PEG__Memeoize_Res__unaryExpression__;
+        private int __GENERATED_PEG__MaxRollback___unaryExpression__;
+        private int __GENERATED_PEG__Memeoize_Pos__binaryExpression__;
+        private int __GENERATED_PEG__Memeoize_End__binaryExpression__;
+        private Expr __GENERATED_PEG__Memeoize_Res__binaryExpression__;
+        private int __GENERATED_PEG__MaxRollback___binaryExpression__;
+        private int __GENERATED_PEG__Memeoize_Pos__queryExpression__;
+        private int __GENERATED_PEG__Memeoize_End__queryExpression__;
+        private Expr __GENERATED_PEG__Memeoize_Res__queryExpression__;
+        private int __GENERATED_PEG__MaxRollback___queryExpression__;
+        private int __GENERATED_PEG__Memeoize_Pos__expression__;
+        private int __GENERATED_PEG__Memeoize_End__expression__;
+        private Expr __GENERATED_PEG__Memeoize_Res__expression__;
+        private int __GENERATED_PEG__MaxRollback___expression__;
+        private int __GENERATED_PEG__Memeoize_Pos__start__;
+        private int __GENERATED_PEG__Memeoize_End__start__;
+        private Expr __GENERATED_PEG__Memeoize_Res__start__;
+        private int __GENERATED_PEG__MaxRollback___start__;
+
+        // bool byte char decimal double float int long object sbyte short string uint ulong ushort
+        private static readonly string[] PredefinedTypeKeywords =
+        {
+            "\x62\x6f\x6f\x6c", "\x62\x79\x74\x65", "\x63\x68\x61\x72", "\x64\x65\x63\x69\x6d\x61\x6c",
+            "\x64\x6f\x75\x62\x6c\x65", "\x66\x6c\x6f\x61\x74", "\x69\x6e\x74", "\x6c\x6f\x6e\x67",
+            "\x6f\x62\x6a\x65\x63\x74", "\x73\x62\x79\x74\x65", "\x73\x68\x6f\x72\x74", "\x73\x74\x72\x69\x6e\x67",
+            "\x75\x69\x6e\x74", "\x75\x6c\x6f\x6e\x67", "\x75\x73\x68\x6f\x72\x74"
+        };
+
+        // true false null
+        private static readonly string[] LiteralKeywords = { "\x74\x72\x75\x65", "\x66\x61\x6c\x73\x65", "\x6e\x75\x6c\x6c" };
+
+        // The binary operators, longest first so that "&&" is not read as "&", with their precedence.
+        private static readonly string[] BinaryOperators =
+            { "||", "&&", "==", "!=", "<=", ">=", "<<", ">>", "|", "^", "&", "<", ">", "+", "-", "*", "/", "%" };
+        private static readonly int[] BinaryPrecedence = { 1, 2, 6, 6, 7, 7, 8, 8, 3, 4, 5, 7, 7, 9, 9, 10, 10, 10 };
+
+        /// <summary>Parses the whole text as one expression; returns null when it is not one.</summary>
+        public Expr Parse(Nemerle.Peg.SourceSnapshot source)
+        {
+            _parsingSource = source;
+            __GENERATED_PEG__Memeoize_Pos__castOperator__ = -1;
+            __GENERATED_PEG__MaxRollback___castOperator__ = -1;
+            __GENERATED_PEG__Memeoize_Pos__castSuffix_1__ = -1;
+            __GENERATED_PEG__MaxRollback___castSuffix_1__ = -1;
+            __GENERATED_PEG__Memeoize_Pos__castSuffix_2__ = -1;
+            __GENERATED_PEG__MaxRollback___castSuffix_2__ = -1;
+            __GENERATED_PEG__Memeoize_Pos__castSuffix_3__ = -1;
+            __GENERATED_PEG__MaxRollback___castSuffix_3__ = -1;
+            __GENERATED_PEG__Memeoize_Pos__anyTypeWithSpecifier__ = -1;
+            __GENERATED_PEG__MaxRollback___anyTypeWithSpecifier__ = -1;
+            __GENERATED_PEG__Memeoize_Pos__anyTypeWithSpecifier_1__ = -1;
+            __GENERATED_PEG__MaxRollback___anyTypeWithSpecifier_1__ = -1;
+            __GENERATED_PEG__Memeoize_Pos__anyTypeWithSpecifier_2__ = -1;
+            __GENERATED_PEG__MaxRollback___anyTypeWithSpecifier_2__ = -1;
+            __GENERATED_PEG__Memeoize_Pos__fromClause_1__ = -1;
+            __GENERATED_PEG__MaxRollback___fromClause_1__ = -1;
+            __GENERATED_PEG__Memeoize_Pos__fromClause_2__ = -1;
+            __GENERATED_PEG__MaxRollback___fromClause_2__ = -1;
+            __GENERATED_PEG__Memeoize_Pos__identifier__ = -1;
+            __GENERATED_PEG__MaxRollback___identifier__ = -1;
+            __GENERATED_PEG__Memeoize_Pos__predefinedType__ = -1;
+            __GENERATED_PEG__MaxRollback___predefinedType__ = -1;
+            __GENERATED_PEG__Memeoize_Pos__typeName__ = -1;
+            __GENERATED_PEG__MaxRollback___typeName__ = -1;
+            __GENERATED_PEG__Memeoize_Pos__anyType__ = -1;
+            __GENERATED_PEG__MaxRollback___anyType__ = -1;
+            __GENERATED_PEG__Memeoize_Pos__primaryExpression__ = -1;
+            __GENERATED_PEG__MaxRollback___primaryExpression__ = -1;
+            __GENERATED_PEG__Memeoize_Pos__unaryExpression__ = -1;
+            __GENERATED_PEG__MaxRollback___unaryExpression__ = -1;
+            __GENERATED_PEG__Memeoize_Pos__binaryExpression__ = -1;
+            __GENERATED_PEG__MaxRollback___binaryExpression__ = -1;
+            __GENERATED_PEG__Memeoize_Pos__queryExpression__ = -1;
+            __GENERATED_PEG__MaxRollback___queryExpression__ = -1;
+            __GENERATED_PEG__Memeoize_Pos__expression__ = -1;
+            __GENERATED_PEG__MaxRollback___expression__ = -1;
+            __GENERATED_PEG__Memeoize_Pos__start__ = -1;
+            __GENERATED_PEG__MaxRollback___start__ = -1;
+            Expr result = null;
+            return __GENERATED_PEG__RULE__start__(0, ref result, source.Text) >= 0 ? result : null;
+        }
+
+        // s: whitespace, line breaks included. Never fails.
+        private int __GENERATED_PEG__RULE__s__(int pos, string text)
+        {
+            int pos2 = pos;
+            while (pos2 < text.Length && char.IsWhiteSpace(text[pos2]))
+                pos2++;
+            return pos2;
+        }
+
+        // S: s, but not where an identifier goes on.
+        private int __GENERATED_PEG__RULE__S__(int pos, string text)
+        {
+            if (__GENERATED_PEG__RULE__identifierPartCharacters__(pos, text) >= 0)
+                return -1;
+            return __GENERATED_PEG__RULE__s__(pos, text);
+        }
+
+        private int __GENERATED_PEG__RULE__identifierPartCharacters__(int pos, string text)
+        {
+            if (pos >= text.Length)
+                return -1;
+            char ch = text[pos];
+            if (IsIdentifierStartChar(ch))
+                return pos + 1;
+            switch (char.GetUnicodeCategory(ch))
+            {
+                case System.Globalization.UnicodeCategory.DecimalDigitNumber:
+                case System.Globalization.UnicodeCategory.ConnectorPunctuation:
+                case System.Globalization.UnicodeCategory.NonSpacingMark:
+                case System.Globalization.UnicodeCategory.SpacingCombiningMark:
+                case System.Globalization.UnicodeCategory.Format:
+                    return pos + 1;
+            }
+            return -1;
+        }
+
+        private int __GENERATED_PEG__RULE__identifierBody__(int pos, string text)
+        {
+            if (pos >= text.Length || !IsIdentifierStartChar(text[pos]))
+                return -1;
+            int pos2 = pos + 1;
+            while (true)
+            {
+                int next = __GENERATED_PEG__RULE__identifierPartCharacters__(pos2, text);
+                if (next < 0)
+                    break;
+                pos2 = next;
+            }
+            return pos2;
+        }
+
+        // nullableSpecifier: '?' s
+        private int __GENERATED_PEG__RULE__nullableSpecifier__(int pos, string text)
+        {
+            if (pos < text.Length && text[pos] == '?')
+                return __GENERATED_PEG__RULE__s__(pos + 1, text);
+            return -1;
+        }
+
+        // prefixOperator: "++" / "--" / "+" / "-" / "!" / "~", then s
+        private int __GENERATED_PEG__RULE__prefixOperator__(int pos, string text)
+        {
+            int lastPos = -1;
+            if (pos < text.Length)
+            {
+                char ch = text[pos];
+                if ((ch == '+' || ch == '-') && pos + 1 < text.Length && text[pos + 1] == ch)
+                    lastPos = pos + 2;
+                else if (ch == '+' || ch == '-' || ch == '!' || ch == '~')
+                    lastPos = pos + 1;
+            }
+            return lastPos < 0 ? -1 : __GENERATED_PEG__RULE__s__(lastPos, text);
+        }
+
+        // literal: true / false / null, number, character, string, verbatim string; then s
+        private int __GENERATED_PEG__RULE__literal__(int pos, string text)
+        {
+            int lastPos = -1;
+            for (int i = 0; i < LiteralKeywords.Length && lastPos < 0; i++)
+            {
+                string kw = LiteralKeywords[i];
+                int s1_pos = pos;
+                int k = 0;
+                int loopEnd = s1_pos + kw.Length;
+                if (loopEnd <= text.Length)
+                {
+                    while (s1_pos < loopEnd && (int)(kw[k]) == (int)text[s1_pos])
+                    {
+                        s1_pos++;
+                        k++;
+                    }
+                    if (s1_pos == loopEnd)
+                        lastPos = __GENERATED_PEG__RULE__S__(s1_pos, text);
+                }
+            }
+            if (lastPos < 0 && pos < text.Length)
+            {
+                char ch = text[pos];
+                int pos2 = pos + 1;
+                if (char.IsAsciiDigit(ch))
+                {
+                    if (ch == '0' && pos2 + 1 < text.Length && (text[pos2] == 'x' || text[pos2] == 'X') && char.IsAsciiHexDigit(text[pos2 + 1]))
+                    {
+                        pos2 += 2;
+                        while (pos2 < text.Length && char.IsAsciiHexDigit(text[pos2]))
+                            pos2++;
+                    }
+                    else
+                    {
+                        while (pos2 < text.Length && char.IsAsciiDigit(text[pos2]))
+                            pos2++;
+                        if (pos2 + 1 < text.Length && text[pos2] == '.' && char.IsAsciiDigit(text[pos2 + 1]))
+                        {
+                            pos2 += 2;
+                            while (pos2 < text.Length && char.IsAsciiDigit(text[pos2]))
+                                pos2++;
+                        }
+                        if (pos2 < text.Length && (text[pos2] == 'e' || text[pos2] == 'E'))
+                        {
+                            int exp = pos2 + 1;
+                            if (exp < text.Length && (text[exp] == '+' || text[exp] == '-'))
+                                exp++;
+                            if (exp < text.Length && char.IsAsciiDigit(text[exp]))
+                            {
+                                pos2 = exp;
+                                while (pos2 < text.Length && char.IsAsciiDigit(text[pos2]))
+                                    pos2++;
+                            }
+                        }
+                    }
+                    while (pos2 < text.Length && "uUlLfFdDmM".IndexOf(text[pos2]) >= 0)
+                        pos2++;
+                    lastPos = pos2;
+                }
+                else if (ch == '\'' || ch == '"')
+                {
+                    // A backslash takes the next character with it.
+                    while (pos2 < text.Length && text[pos2] != ch && text[pos2] != '\n' && text[pos2] != '\r')
+                        pos2 += text[pos2] == '\\' ? 2 : 1;
+                    if (pos2 < text.Length && text[pos2] == ch)
+                        lastPos = pos2 + 1;
+                }
+                else if (ch == '@' && pos2 < text.Length && text[pos2] == '"')
+                {
+                    // Inside a verbatim string "" stands for one quote.
+                    pos2++;
+                    while (pos2 < text.Length && (text[pos2] != '"' || (pos2 + 1 < text.Length && text[pos2 + 1] == '"')))
+                        pos2 += text[pos2] == '"' ? 2 : 1;
+                    if (pos2 < text.Length)
+                        lastPos = pos2 + 1;
+                }
+            }
+            return lastPos < 0 ? -1 : __GENERATED_PEG__RULE__s__(lastPos, text);
+        }
+
+        // identifier: '@'? identifierBody s
+        private int __GENERATED_PEG__RULE__identifier__(int pos, ref Identifier result, string text)
+        {
+            Nemerle.Peg.NToken at = new Nemerle.Peg.NToken();
+            Nemerle.Peg.NToken body = new Nemerle.Peg.NToken();
+            int res;
+            if (__GENERATED_PEG__Memeoize_Pos__identifier__ == pos)
+            {
+                if (__GENERATED_PEG__Memeoize_End__identifier__ >= 0)
+                    result = __GENERATED_PEG__Memeoize_Res__identifier__;
+                res = __GENERATED_PEG__Memeoize_End__identifier__;
+            }
+            else
+            {
+                __GENERATED_PEG__Memeoize_Pos__identifier__ = pos;
+                do
+                {
+                    int __GENERATED_PEG__loc_0 = pos;
+                    if (__GENERATED_PEG__loc_0 < text.Length && text[__GENERATED_PEG__loc_0] == '@')
+                        __GENERATED_PEG__loc_0++;
+                    at = new Nemerle.Peg.NToken(pos, __GENERATED_PEG__loc_0);
+                    int __GENERATED_PEG__loc_1 = __GENERATED_PEG__RULE__identifierBody__(__GENERATED_PEG__loc_0, text);
+                    if (__GENERATED_PEG__loc_1 >= 0)
+                    {
+                        body = new Nemerle.Peg.NToken(__GENERATED_PEG__loc_0, __GENERATED_PEG__loc_1);
+                        res = __GENERATED_PEG__RULE__s__(__GENERATED_PEG__loc_1, text);
+                    }
+                    else
+                        res = -1;
+                } while (false);
+                __GENERATED_PEG__Memeoize_End__identifier__ = res;
+                if (res >= 0)
+                {
+                    result = identifier(body);
+                    result.Location = new Nemerle.Peg.Location(_parsingSource, at.StartPos, body.EndPos);
+                    __GENERATED_PEG__Memeoize_Res__identifier__ = result;
+                }
+                else if (__GENERATED_PEG__MaxRollback___identifier__ < pos)
+                    __GENERATED_PEG__MaxRollback___identifier__ = pos;
+            }
+            return res;
+        }
+
+        // predefinedType: one of the type keywords, then S
+        private int __GENERATED_PEG__RULE__predefinedType__(int pos, ref Expr result, string text)
+        {
+            Nemerle.Peg.NToken kw = new Nemerle.Peg.NToken();
+            int res;
+            if (__GENERATED_PEG__Memeoize_Pos__predefinedType__ == pos)
+            {
+                if (__GENERATED_PEG__Memeoize_End__predefinedType__ >= 0)
+                    result = __GENERATED_PEG__Memeoize_Res__predefinedType__;
+                res = __GENERATED_PEG__Memeoize_End__predefinedType__;
+            }
+            else
+            {
+                __GENERATED_PEG__Memeoize_Pos__predefinedType__ = pos;
+                res = -1;
+                for (int i = 0; i < PredefinedTypeKeywords.Length && res < 0; i++)
+                {
+                    string word = PredefinedTypeKeywords[i];
+                    int s1_pos = pos;
+                    int k = 0;
+                    int loopEnd = s1_pos + word.Length;
+                    if (loopEnd <= text.Length)
+                    {
+                        while (s1_pos < loopEnd && (int)(word[k]) == (int)text[s1_pos])
+                        {
+                            s1_pos++;
+                            k++;
+                        }
+                        if (s1_pos == loopEnd)
+                        {
+                            res = __GENERATED_PEG__RULE__S__(s1_pos, text);
+                            kw = new Nemerle.Peg.NToken(pos, s1_pos);
+                        }
+                    }
+                }
+                __GENERATED_PEG__Memeoize_End__predefinedType__ = res;
+                if (res >= 0)
+                {
+                    result = predefinedType(kw);
+                    result.Location = new Nemerle.Peg.Location(_parsingSource, kw.StartPos, kw.EndPos);
+                    __GENERATED_PEG__Memeoize_Res__predefinedType__ = result;
+                }
+                else if (__GENERATED_PEG__MaxRollback___predefinedType__ < pos)
+                    __GENERATED_PEG__MaxRollback___predefinedType__ = pos;
+            }
+            return res;
+        }
+
+        // typeName: identifier ("." s identifier)*
+        private int __GENERATED_PEG__RULE__typeName__(int pos, ref Expr result, string text)
+        {
+            CSharpParser.Identifier first = null;
+            System.Collections.Generic.List<CSharpParser.Identifier> rest = null;
+            int res;
+            if (__GENERATED_PEG__Memeoize_Pos__typeName__ == pos)
+            {
+                if (__GENERATED_PEG__Memeoize_End__typeName__ >= 0)
+                    result = __GENERATED_PEG__Memeoize_Res__typeName__;
+                res = __GENERATED_PEG__Memeoize_End__typeName__;
+            }
+            else
+            {
+                __GENERATED_PEG__Memeoize_Pos__typeName__ = pos;
+                do
+                {
+                    int __GENERATED_PEG__loc_0 = __GENERATED_PEG__RULE__identifier__(pos, ref first, text);
+                    if (__GENERATED_PEG__loc_0 >= 0)
+                    {
+                        rest = new System.Collections.Generic.List<CSharpParser.Identifier>();
+                        while (__GENERATED_PEG__loc_0 < text.Length && text[__GENERATED_PEG__loc_0] == '.')
+                        {
+                            CSharpParser.Identifier next = null;
+                            int __GENERATED_PEG__loc_1 = __GENERATED_PEG__RULE__s__(__GENERATED_PEG__loc_0 + 1, text);
+                            __GENERATED_PEG__loc_1 = __GENERATED_PEG__RULE__identifier__(__GENERATED_PEG__loc_1, ref next, text);
+                            if (__GENERATED_PEG__loc_1 < 0)
+                                break;
+                            rest.Add(next);
+                            __GENERATED_PEG__loc_0 = __GENERATED_PEG__loc_1;
+                        }
+                        res = __GENERATED_PEG__loc_0;
+                    }
+                    else
+                        res = -1;
+                } while (false);
+                __GENERATED_PEG__Memeoize_End__typeName__ = res;
+                if (res >= 0)
+                {
+                    result = typeName(first, rest);
+                    CSharpParser.Identifier last = rest.Count > 0 ? rest[rest.Count - 1] : first;
+                    result.Location = new Nemerle.Peg.Location(_parsingSource, first.StartPos, last.EndPos);
+                    __GENERATED_PEG__Memeoize_Res__typeName__ = result;
+                }
+                else if (__GENERATED_PEG__MaxRollback___typeName__ < pos)
+                    __GENERATED_PEG__MaxRollback___typeName__ = pos;
+            }
+            return res;
+        }
+
+        // anyType: predefinedType / typeName
+        private int __GENERATED_PEG__RULE__anyType__(int pos, ref Expr result, string text)
+        {
+            CSharpParser.Expr t = null;
+            int res;
+            if (__GENERATED_PEG__Memeoize_Pos__anyType__ == pos)
+            {
+                if (__GENERATED_PEG__Memeoize_End__anyType__ >= 0)
+                    result = __GENERATED_PEG__Memeoize_Res__anyType__;
+                res = __GENERATED_PEG__Memeoize_End__anyType__;
+            }
+            else
+            {
+                __GENERATED_PEG__Memeoize_Pos__anyType__ = pos;
+                res = __GENERATED_PEG__RULE__predefinedType__(pos, ref t, text);
+                res = res >= 0 ? res : __GENERATED_PEG__RULE__typeName__(pos, ref t, text);
+                __GENERATED_PEG__Memeoize_End__anyType__ = res;
+                if (res >= 0)
+                {
+                    result = anyType(t);
+                    result.Location = new Nemerle.Peg.Location(_parsingSource, t.StartPos, t.EndPos);
+                    __GENERATED_PEG__Memeoize_Res__anyType__ = result;
+                }
+                else if (__GENERATED_PEG__MaxRollback___anyType__ < pos)
+                    __GENERATED_PEG__MaxRollback___anyType__ = pos;
+            }
+            return res;
+        }
+
+        // anyTypeWithSpecifier_1: (predefinedType / typeName) ("[" s ("," s)* "]" s)+
+        private int __GENERATED_PEG__RULE__anyTypeWithSpecifier_1__(int pos, ref Expr result, string text)
+        {
+            CSharpParser.Expr tname = null;
+            System.Collections.Generic.List<Nemerle.Peg.NToken> ranks = null;
+            int res;
+            if (__GENERATED_PEG__Memeoize_Pos__anyTypeWithSpecifier_1__ == pos)
+            {
+                if (__GENERATED_PEG__Memeoize_End__anyTypeWithSpecifier_1__ >= 0)
+                    result = __GENERATED_PEG__Memeoize_Res__anyTypeWithSpecifier_1__;
+                res = __GENERATED_PEG__Memeoize_End__anyTypeWithSpecifier_1__;
+            }
+            else
+            {
+                __GENERATED_PEG__Memeoize_Pos__anyTypeWithSpecifier_1__ = pos;
+                do
+                {
+                    int __GENERATED_PEG__loc_0_kw;
+                    __GENERATED_PEG__loc_0_kw = __GENERATED_PEG__RULE__predefinedType__(pos, ref tname, text);
+                    __GENERATED_PEG__loc_0_kw = __GENERATED_PEG__loc_0_kw >= 0 ? __GENERATED_PEG__loc_0_kw : __GENERATED_PEG__RULE__typeName__(pos, ref tname, text);
+                    if (__GENERATED_PEG__loc_0_kw >= 0)
+                    {
+                        ranks = new System.Collections.Generic.List<Nemerle.Peg.NToken>();
+                        while (__GENERATED_PEG__loc_0_kw < text.Length && text[__GENERATED_PEG__loc_0_kw] == '[')
+                        {
+                            int __GENERATED_PEG__loc_1 = __GENERATED_PEG__RULE__s__(__GENERATED_PEG__loc_0_kw + 1, text);
+                            while (__GENERATED_PEG__loc_1 < text.Length && text[__GENERATED_PEG__loc_1] == ',')
+                                __GENERATED_PEG__loc_1 = __GENERATED_PEG__RULE__s__(__GENERATED_PEG__loc_1 + 1, text);
+                            if (__GENERATED_PEG__loc_1 >= text.Length || text[__GENERATED_PEG__loc_1] != ']')
+                                break;
+                            ranks.Add(new Nemerle.Peg.NToken(__GENERATED_PEG__loc_0_kw, __GENERATED_PEG__loc_1 + 1));
+                            __GENERATED_PEG__loc_0_kw = __GENERATED_PEG__RULE__s__(__GENERATED_PEG__loc_1 + 1, text);
+                        }
+                        res = ranks.Count > 0 ? __GENERATED_PEG__loc_0_kw : -1;
+                    }
+                    else
+                        res = -1;
+                } while (false);
+                __GENERATED_PEG__Memeoize_End__anyTypeWithSpecifier_1__ = res;
+                if (res >= 0)
+                {
+                    result = anyTypeWithSpecifier_1(tname, ranks);
+                    result.Location = new Nemerle.Peg.Location(_parsingSource, tname.StartPos, ranks[ranks.Count - 1].EndPos);
+                    __GENERATED_PEG__Memeoize_Res__anyTypeWithSpecifier_1__ = result;
+                }
+                else if (__GENERATED_PEG__MaxRollback___anyTypeWithSpecifier_1__ < pos)
+                    __GENERATED_PEG__MaxRollback___anyTypeWithSpecifier_1__ = pos;
+            }
+            return res;
+        }
+
+        // castSuffix_1: predefinedType ")" s
+        private int __GENERATED_PEG__RULE__castSuffix_1__(int pos, ref Expr result, string text)
+        {
+            CSharpParser.Expr atypeex = null;
+            Nemerle.Peg.NToken p1 = new Nemerle.Peg.NToken();
+            int res;
+            if (__GENERATED_PEG__Memeoize_Pos__castSuffix_1__ == pos)
+            {
+                if (__GENERATED_PEG__Memeoize_End__castSuffix_1__ >= 0)
+                    result = __GENERATED_PEG__Memeoize_Res__castSuffix_1__;
+                res = __GENERATED_PEG__Memeoize_End__castSuffix_1__;
+            }
+            else
+            {
+                __GENERATED_PEG__Memeoize_Pos__castSuffix_1__ = pos;
+                do
+                {
+                    int __GENERATED_PEG__loc_0_kw;
+                    __GENERATED_PEG__loc_0_kw = __GENERATED_PEG__RULE__predefinedType__(pos, ref atypeex, text);
+                    if (__GENERATED_PEG__loc_0_kw >= 0 && __GENERATED_PEG__loc_0_kw < text.Length && text[__GENERATED_PEG__loc_0_kw] == ')')
+                    {
+                        p1 = new Nemerle.Peg.NToken(__GENERATED_PEG__loc_0_kw, __GENERATED_PEG__loc_0_kw + 1);
+                        res = __GENERATED_PEG__RULE__s__(__GENERATED_PEG__loc_0_kw + 1, text);
+                    }
+                    else
+                        res = -1;
+                } while (false);
+                __GENERATED_PEG__Memeoize_End__castSuffix_1__ = res;
+                if (res >= 0)
+                {
+                    result = castSuffix_1(atypeex, p1);
+                    result.Location = new Nemerle.Peg.Location(_parsingSource, atypeex.StartPos, p1.EndPos);
+                    __GENERATED_PEG__Memeoize_Res__castSuffix_1__ = result;
+                }
+                else if (__GENERATED_PEG__MaxRollback___castSuffix_1__ < pos)
+                    __GENERATED_PEG__MaxRollback___castSuffix_1__ = pos;
+            }
+            return res;
+        }
+
+        // primaryExpression: literal / identifier / "(" s expression ")" s
+        private int __GENERATED_PEG__RULE__primaryExpression__(int pos, ref Expr result, string text)
+        {
+            Nemerle.Peg.NToken lit = new Nemerle.Peg.NToken();
+            Nemerle.Peg.NToken span = new Nemerle.Peg.NToken();
+            CSharpParser.Identifier id = null;
+            CSharpParser.Expr ex = null;
+            int res;
+            if (__GENERATED_PEG__Memeoize_Pos__primaryExpression__ == pos)
+            {
+                if (__GENERATED_PEG__Memeoize_End__primaryExpression__ >= 0)
+                    result = __GENERATED_PEG__Memeoize_Res__primaryExpression__;
+                res = __GENERATED_PEG__Memeoize_End__primaryExpression__;
+            }
+            else
+            {
+                __GENERATED_PEG__Memeoize_Pos__primaryExpression__ = pos;
+                do
+                {
+                    int __GENERATED_PEG__loc_0 = __GENERATED_PEG__RULE__literal__(pos, text);
+                    if (__GENERATED_PEG__loc_0 >= 0)
+                    {
+                        lit = new Nemerle.Peg.NToken(pos, __GENERATED_PEG__loc_0);
+                        span = lit;
+                        res = __GENERATED_PEG__loc_0;
+                        break;
+                    }
+                    __GENERATED_PEG__loc_0 = __GENERATED_PEG__RULE__identifier__(pos, ref id, text);
+                    if (__GENERATED_PEG__loc_0 >= 0)
+                    {
+                        span = new Nemerle.Peg.NToken(id.StartPos, id.EndPos);
+                        res = __GENERATED_PEG__loc_0;
+                        break;
+                    }
+                    res = -1;
+                    if (pos < text.Length && text[pos] == '(')
+                    {
+                        int __GENERATED_PEG__loc_1 = __GENERATED_PEG__RULE__s__(pos + 1, text);
+                        __GENERATED_PEG__loc_1 = __GENERATED_PEG__RULE__expression__(__GENERATED_PEG__loc_1, ref ex, text);
+                        if (__GENERATED_PEG__loc_1 >= 0 && __GENERATED_PEG__loc_1 < text.Length && text[__GENERATED_PEG__loc_1] == ')')
+                        {
+                            span = new Nemerle.Peg.NToken(pos, __GENERATED_PEG__loc_1 + 1);
+                            res = __GENERATED_PEG__RULE__s__(__GENERATED_PEG__loc_1 + 1, text);
+                        }
+                    }
+                } while (false);
+                __GENERATED_PEG__Memeoize_End__primaryExpression__ = res;
+                if (res >= 0)
+                {
+                    result = primaryExpression(lit, id, ex);
+                    result.Location = new Nemerle.Peg.Location(_parsingSource, span.StartPos, span.EndPos);
+                    __GENERATED_PEG__Memeoize_Res__primaryExpression__ = result;
+                }
+                else if (__GENERATED_PEG__MaxRollback___primaryExpression__ < pos)
+                    __GENERATED_PEG__MaxRollback___primaryExpression__ = pos;
+            }
+            return res;
+        }
+
+        // unaryExpression: (castOperator / prefixOperator)* primaryExpression
+        private int __GENERATED_PEG__RULE__unaryExpression__(int pos, ref Expr result, string text)
+        {
+            System.Collections.Generic.List<Nemerle.Peg.Located> ops = null;
+            Nemerle.Peg.NToken pre = new Nemerle.Peg.NToken();
+            CSharpParser.Expr operand = null;
+            int res;
+            if (__GENERATED_PEG__Memeoize_Pos__unaryExpression__ == pos)
+            {
+                if (__GENERATED_PEG__Memeoize_End__unaryExpression__ >= 0)
+                    result = __GENERATED_PEG__Memeoize_Res__unaryExpression__;
+                res = __GENERATED_PEG__Memeoize_End__unaryExpression__;
+            }
+            else
+            {
+                __GENERATED_PEG__Memeoize_Pos__unaryExpression__ = pos;
+                do
+                {
+                    int __GENERATED_PEG__loc_0 = pos;
+                    ops = new System.Collections.Generic.List<Nemerle.Peg.Located>();
+                    while (true)
+                    {
+                        Nemerle.Peg.Located op = null;
+                        int __GENERATED_PEG__loc_1 = __GENERATED_PEG__RULE__castOperator__(__GENERATED_PEG__loc_0, ref op, text);
+                        if (__GENERATED_PEG__loc_1 < 0)
+                        {
+                            // A prefix operator is kept as a plain Located over its text.
+                            __GENERATED_PEG__loc_1 = __GENERATED_PEG__RULE__prefixOperator__(__GENERATED_PEG__loc_0, text);
+                            if (__GENERATED_PEG__loc_1 < 0)
+                                break;
+                            op = new Nemerle.Peg.Located();
+                            op.Location = new Nemerle.Peg.Location(_parsingSource, __GENERATED_PEG__loc_0, __GENERATED_PEG__loc_1);
+                        }
+                        ops.Add(op);
+                        __GENERATED_PEG__loc_0 = __GENERATED_PEG__loc_1;
+                    }
+                    pre = new Nemerle.Peg.NToken(pos, __GENERATED_PEG__loc_0);
+                    res = __GENERATED_PEG__RULE__primaryExpression__(__GENERATED_PEG__loc_0, ref operand, text);
+                } while (false);
+                __GENERATED_PEG__Memeoize_End__unaryExpression__ = res;
+                if (res >= 0)
+                {
+                    result = unaryExpression(ops, operand);
+                    result.Location = new Nemerle.Peg.Location(_parsingSource, pre.StartPos, operand.EndPos);
+                    __GENERATED_PEG__Memeoize_Res__unaryExpression__ = result;
+                }
+                else if (__GENERATED_PEG__MaxRollback___unaryExpression__ < pos)
+                    __GENERATED_PEG__MaxRollback___unaryExpression__ = pos;
+            }
+            return res;
+        }
+
+        // binaryExpression: unaryExpression (operator s unaryExpression)*
+        private int __GENERATED_PEG__RULE__binaryExpression__(int pos, ref Expr result, string text)
+        {
+            CSharpParser.Expr first = null;
+            System.Collections.Generic.List<Nemerle.Builtins.Tuple<Nemerle.Peg.NToken, CSharpParser.Expr>> rest = null;
+            int res;
+            if (__GENERATED_PEG__Memeoize_Pos__binaryExpression__ == pos)
+            {
+                if (__GENERATED_PEG__Memeoize_End__binaryExpression__ >= 0)
+                    result = __GENERATED_PEG__Memeoize_Res__binaryExpression__;
+                res = __GENERATED_PEG__Memeoize_End__binaryExpression__;
+            }
+            else
+            {
+                __GENERATED_PEG__Memeoize_Pos__binaryExpression__ = pos;
+                do
+                {
+                    int __GENERATED_PEG__loc_0 = __GENERATED_PEG__RULE__unaryExpression__(pos, ref first, text);
+                    if (__GENERATED_PEG__loc_0 >= 0)
+                    {
+                        rest = new System.Collections.Generic.List<Nemerle.Builtins.Tuple<Nemerle.Peg.NToken, CSharpParser.Expr>>();
+                        while (true)
+                        {
+                            int opEnd = -1;
+                            for (int i = 0; i < BinaryOperators.Length && opEnd < 0; i++)
+                            {
+                                string op = BinaryOperators[i];
+                                if (string.CompareOrdinal(text, __GENERATED_PEG__loc_0, op, 0, op.Length) == 0)
+                                    opEnd = __GENERATED_PEG__loc_0 + op.Length;
+                            }
+                            if (opEnd < 0)
+                                break;
+                            CSharpParser.Expr next = null;
+                            int __GENERATED_PEG__loc_1 = __GENERATED_PEG__RULE__s__(opEnd, text);
+                            __GENERATED_PEG__loc_1 = __GENERATED_PEG__RULE__unaryExpression__(__GENERATED_PEG__loc_1, ref next, text);
+                            if (__GENERATED_PEG__loc_1 < 0)
+                                break;
+                            rest.Add(new Nemerle.Builtins.Tuple<Nemerle.Peg.NToken, CSharpParser.Expr>(new Nemerle.Peg.NToken(__GENERATED_PEG__loc_0, opEnd), next));
+                            __GENERATED_PEG__loc_0 = __GENERATED_PEG__loc_1;
+                        }
+                        res = __GENERATED_PEG__loc_0;
+                    }
+                    else
+                        res = -1;
+                } while (false);
+                __GENERATED_PEG__Memeoize_End__binaryExpression__ = res;
+                if (res >= 0)
+                {
+                    result = binaryExpression(first, rest);
+                    CSharpParser.Expr last = rest.Count > 0 ? rest[rest.Count - 1].Item2 : first;
+                    result.Location = new Nemerle.Peg.Location(_parsingSource, first.StartPos, last.EndPos);
+                    __GENERATED_PEG__Memeoize_Res__binaryExpression__ = result;
+                }
+                else if (__GENERATED_PEG__MaxRollback___binaryExpression__ < pos)
+                    __GENERATED_PEG__MaxRollback___binaryExpression__ = pos;
+            }
+            return res;
+        }
+
+        // queryExpression: "from" S (fromClause_1 / fromClause_2) "select" S expression
+        private int __GENERATED_PEG__RULE__queryExpression__(int pos, ref Expr result, string text)
+        {
+            Nemerle.Peg.NToken p1 = new Nemerle.Peg.NToken();
+            CSharpParser.QueryExpr from = null;
+            CSharpParser.Expr ex = null;
+            int res;
+            if (__GENERATED_PEG__Memeoize_Pos__queryExpression__ == pos)
+            {
+                if (__GENERATED_PEG__Memeoize_End__queryExpression__ >= 0)
+                    result = __GENERATED_PEG__Memeoize_Res__queryExpression__;
+                res = __GENERATED_PEG__Memeoize_End__queryExpression__;
+            }
+            else
+            {
+                __GENERATED_PEG__Memeoize_Pos__queryExpression__ = pos;
+                do
+                {
+                    res = -1;
+                    int s1_pos = pos;
+                    int k = 0;
+                    int loopEnd = s1_pos + 4;
+                    if (loopEnd > text.Length)
+                        break;
+                    while (s1_pos < loopEnd && (int)("\x66\x72\x6f\x6d"[k]) == (int)text[s1_pos])
+                    {
+                        s1_pos++;
+                        k++;
+                    }
+                    if (s1_pos != loopEnd)
+                        break;
+                    p1 = new Nemerle.Peg.NToken(pos, s1_pos);
+                    int __GENERATED_PEG__loc_0 = __GENERATED_PEG__RULE__S__(s1_pos, text);
+                    if (__GENERATED_PEG__loc_0 < 0)
+                        break;
+                    int __GENERATED_PEG__loc_1 = __GENERATED_PEG__RULE__fromClause_1__(__GENERATED_PEG__loc_0, ref from, text);
+                    __GENERATED_PEG__loc_1 = __GENERATED_PEG__loc_1 >= 0 ? __GENERATED_PEG__loc_1 : __GENERATED_PEG__RULE__fromClause_2__(__GENERATED_PEG__loc_0, ref from, text);
+                    if (__GENERATED_PEG__loc_1 < 0)
+                        break;
+                    int s2_pos = __GENERATED_PEG__loc_1;
+                    int k1 = 0;
+                    int loopEnd1 = s2_pos + 6;
+                    if (loopEnd1 > text.Length)
+                        break;
+                    while (s2_pos < loopEnd1 && (int)("\x73\x65\x6c\x65\x63\x74"[k1]) == (int)text[s2_pos])
+                    {
+                        s2_pos++;
+                        k1++;
+                    }
+                    if (s2_pos != loopEnd1)
+                        break;
+                    int __GENERATED_PEG__loc_2 = __GENERATED_PEG__RULE__S__(s2_pos, text);
+                    res = __GENERATED_PEG__loc_2 < 0 ? -1 : __GENERATED_PEG__RULE__expression__(__GENERATED_PEG__loc_2, ref ex, text);
+                } while (false);
+                __GENERATED_PEG__Memeoize_End__queryExpression__ = res;
+                if (res >= 0)
+                {
+                    result = queryExpression(p1, from, ex);
+                    result.Location = new Nemerle.Peg.Location(_parsingSource, p1.StartPos, ex.EndPos);
+                    __GENERATED_PEG__Memeoize_Res__queryExpression__ = result;
+                }
+                else if (__GENERATED_PEG__MaxRollback___queryExpression__ < pos)
+                    __GENERATED_PEG__MaxRollback___queryExpression__ = pos;
+            }
+            return res;
+        }
+
+        // expression: queryExpression / binaryExpression
+        private int __GENERATED_PEG__RULE__expression__(int pos, ref Expr result, string text)
+        {
+            CSharpParser.Expr ex = null;
+            int res;
+            if (__GENERATED_PEG__Memeoize_Pos__expression__ == pos)
+            {
+                if (__GENERATED_PEG__Memeoize_End__expression__ >= 0)
+                    result = __GENERATED_PEG__Memeoize_Res__expression__;
+                res = __GENERATED_PEG__Memeoize_End__expression__;
+            }
+            else
+            {
+                __GENERATED_PEG__Memeoize_Pos__expression__ = pos;
+                res = __GENERATED_PEG__RULE__queryExpression__(pos, ref ex, text);
+                res = res >= 0 ? res : __GENERATED_PEG__RULE__binaryExpression__(pos, ref ex, text);
+                __GENERATED_PEG__Memeoize_End__expression__ = res;
+                if (res >= 0)
+                {
+                    result = expression(ex);
+                    result.Location = new Nemerle.Peg.Location(_parsingSource, ex.StartPos, ex.EndPos);
+                    __GENERATED_PEG__Memeoize_Res__expression__ = result;
+                }
+                else if (__GENERATED_PEG__MaxRollback___expression__ < pos)
+                    __GENERATED_PEG__MaxRollback___expression__ = pos;
+            }
+            return res;
+        }
+
+        // start: s expression !any
+        private int __GENERATED_PEG__RULE__start__(int pos, ref Expr result, string text)
+        {
+            CSharpParser.Expr ex = null;
+            int res;
+            if (__GENERATED_PEG__Memeoize_Pos__start__ == pos)
+            {
+                if (__GENERATED_PEG__Memeoize_End__start__ >= 0)
+                    result = __GENERATED_PEG__Memeoize_Res__start__;
+                res = __GENERATED_PEG__Memeoize_End__start__;
+            }
+            else
+            {
+                __GENERATED_PEG__Memeoize_Pos__start__ = pos;
+                res = __GENERATED_PEG__RULE__s__(pos, text);
+                res = __GENERATED_PEG__RULE__expression__(res, ref ex, text);
+                res = res == text.Length ? res : -1;
+                __GENERATED_PEG__Memeoize_End__start__ = res;
+                if (res >= 0)
+                {
+                    result = start(ex);
+                    result.Location = new Nemerle.Peg.Location(_parsingSource, ex.StartPos, ex.EndPos);
+                    __GENERATED_PEG__Memeoize_Res__start__ = result;
+                }
+                else if (__GENERATED_PEG__MaxRollback___start__ < pos)
+                    __GENERATED_PEG__MaxRollback___start__ = pos;
+            }
+            return res;
+        }
+
+        // Handlers.
+
+        private string GetText(int startPos, int endPos)
+        {
+            // The trailing whitespace that the rules skip is not part of the token text.
+            return _parsingSource.Text.Substring(startPos, endPos - startPos).TrimEnd();
+        }
+
+        private Identifier identifier(Nemerle.Peg.NToken body)
+        {
+            return new Identifier(GetText(body.StartPos, body.EndPos));
+        }
+
+        private Expr predefinedType(Nemerle.Peg.NToken kw)
+        {
+            return new TypeExpr(GetText(kw.StartPos, kw.EndPos));
+        }
+
+        private Expr typeName(Identifier first, System.Collections.Generic.List<Identifier> rest)
+        {
+            string name = first.Name;
+            foreach (Identifier id in rest)
+                name += "." + id.Name;
+            return new TypeExpr(name);
+        }
+
+        private Expr anyType(Expr t)
+        {
+            return t;
+        }
+
+        private Expr anyTypeWithSpecifier(Expr at1)
+        {
+            return at1;
+        }
+
+        private Expr anyTypeWithSpecifier_1(Expr tname, System.Collections.Generic.List<Nemerle.Peg.NToken> ranks)
+        {
+            var dims = new System.Collections.Generic.List<int>();
+            foreach (Nemerle.Peg.NToken rank in ranks)
+                dims.Add(GetText(rank.StartPos, rank.EndPos).Split(',').Length);
+            return new ArrayTypeExpr(tname, dims);
+        }
+
+        private Expr anyTypeWithSpecifier_2(Expr tname, Nemerle.Peg.NToken spec)
+        {
+            return new NullableTypeExpr(tname);
+        }
+
+        private Expr castSuffix_1(Expr atypeex, Nemerle.Peg.NToken p1)
+        {
+            return atypeex;
+        }
+
+        private Expr castSuffix_2(Expr atypeex, Nemerle.Peg.NToken p1)
+        {
+            return atypeex;
+        }
+
+        private Expr castSuffix_3(Expr atypeex, Nemerle.Peg.NToken p1)
+        {
+            return atypeex;
+        }
+
+        private Nemerle.Peg.Located castOperator(Nemerle.Peg.NToken p1, Expr ex)
+        {
+            return new CastOperator(ex);
+        }
+
+        private QueryExpr fromClause_1(Identifier id, Nemerle.Peg.NToken p1, Expr ex)
+        {
+            return new QueryExpr(null, id, ex);
+        }
+
+        private QueryExpr fromClause_2(Expr atyp, Identifier id, Nemerle.Peg.NToken p1, Expr ex)
+        {
+            return new QueryExpr(atyp, id, ex);
+        }
+
+        private Expr primaryExpression(Nemerle.Peg.NToken lit, Identifier id, Expr ex)
+        {
+            if (ex != null)
+                return ex;
+            if (id != null)
+                return new NameExpr(id.Name);
+            return new LiteralExpr(GetText(lit.StartPos, lit.EndPos));
+        }
+
+        private Expr unaryExpression(System.Collections.Generic.List<Nemerle.Peg.Located> ops, Expr operand)
+        {
+            // The operator nearest the operand applies first.
+            Expr ex = operand;
+            for (int i = ops.Count - 1; i >= 0; i--)
+            {
+                CastOperator cast = ops[i] as CastOperator;
+                if (cast != null)
+                    ex = new CastExpr(cast.Type, ex);
+                else
+                    ex = new UnaryExpr(GetText(ops[i].StartPos, ops[i].EndPos), ex);
+                ex.Location = new Nemerle.Peg.Location(_parsingSource, ops[i].StartPos, operand.EndPos);
+            }
+            return ex;
+        }
+
+        private Expr binaryExpression(Expr first, System.Collections.Generic.List<Nemerle.Builtins.Tuple<Nemerle.Peg.NToken, Expr>> rest)
+        {
+            // Operator precedence parsing: an operator on the stack that binds at least as tight
+            // as the next one is applied first, which makes every level left-associative.
+            var operands = new System.Collections.Generic.List<Expr> { first };
+            var operators = new System.Collections.Generic.List<string>();
+            for (int i = 0; i <= rest.Count; i++)
+            {
+                string op = i < rest.Count ? GetText(rest[i].Item1.StartPos, rest[i].Item1.EndPos) : null;
+                int prec = op == null ? 0 : BinaryPrecedence[System.Array.IndexOf(BinaryOperators, op)];
+                while (operators.Count > 0 && BinaryPrecedence[System.Array.IndexOf(BinaryOperators, operators[operators.Count - 1])] >= prec)
+                {
+                    Expr right = operands[operands.Count - 1];
+                    Expr left = operands[operands.Count - 2];
+                    Expr node = new BinaryExpr(operators[operators.Count - 1], left, right);
+                    node.Location = new Nemerle.Peg.Location(_parsingSource, left.StartPos, right.EndPos);
+                    operands.RemoveRange(operands.Count - 2, 2);
+                    operators.RemoveAt(operators.Count - 1);
+                    operands.Add(node);
+                }
+                if (op != null)
+                {
+                    operators.Add(op);
+                    operands.Add(rest[i].Item2);
+                }
+            }
+            return operands[0];
+        }
+
+        private Expr queryExpression(Nemerle.Peg.NToken p1, QueryExpr from, Expr ex)
+        {
+            return new SelectExpr(from, ex);
+        }
+
+        private Expr expression(Expr ex)
+        {
+            return ex;
+        }
+
+        private Expr start(Expr ex)
+        {
+            return ex;
+        }
     }
 }

@@ -1,7 +1,5 @@
 using Nemerle;
-using Nemerle.Collections;
 using Nemerle.Peg;
-using Nemerle.Utility;
 namespace CSharpParser
 {
   public partial class PreParser
