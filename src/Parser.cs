@@ -1023,7 +1023,7 @@ namespace CSharpParser
             return -1;
         }
 
-        // prefixOperator: "++" / "--" / "+" / "-" / "!" / "~", then s
+        // prefixOperator: "++" / "--" / "+" / "-" / "!" / "~" / "&", then s
         private int __GENERATED_PEG__RULE__prefixOperator__(int pos, string text)
         {
             int lastPos = -1;
@@ -1032,7 +1032,7 @@ namespace CSharpParser
                 char ch = text[pos];
                 if ((ch == '+' || ch == '-') && pos + 1 < text.Length && text[pos + 1] == ch)
                     lastPos = pos + 2;
-                else if (ch == '+' || ch == '-' || ch == '!' || ch == '~')
+                else if (ch == '+' || ch == '-' || ch == '!' || ch == '~' || ch == '&')
                     lastPos = pos + 1;
             }
             return lastPos < 0 ? -1 : __GENERATED_PEG__RULE__s__(lastPos, text);

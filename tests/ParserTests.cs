@@ -23,6 +23,7 @@ namespace CSharpParser.Tests
         [InlineData("(T)(x)", "((T)x)")]
         [InlineData("(T)@x", "((T)x)")]
         [InlineData("(T)-1", "((T)(-1))")]
+        [InlineData("(T)&x", "((T)(&x))")]
         public void CastToPlainTypeByWhatFollows(string text, string expected)
         {
             Assert.Equal(expected, Parse(text));
