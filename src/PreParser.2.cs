@@ -24,7 +24,6 @@ namespace CSharpParser {
       }
       else
       {
-        __GENERATED_PEG__Memeoize_Pos__andExpression__ = pos;
         int __res_1;
         int __firstEnd = __GENERATED_PEG__RULE__equalityExpression__(pos, ref first, text);
         if (__firstEnd >= 0)
@@ -87,6 +86,7 @@ namespace CSharpParser {
         {
           __res_1 = -1;
         }
+        __GENERATED_PEG__Memeoize_Pos__andExpression__ = pos;
         __GENERATED_PEG__Memeoize_End__andExpression__ = __res_1;
         if (__res_1 >= 0)
         {
@@ -124,7 +124,6 @@ namespace CSharpParser {
       }
       else
       {
-        __GENERATED_PEG__Memeoize_Pos__orExpression__ = pos;
         int __res_1;
         // Operands are andExpression, so "&&" binds tighter than "||". For "A||B&&C", first is A
         // and rest holds one pair whose operand is B&&C.
@@ -177,6 +176,7 @@ namespace CSharpParser {
         {
           __res_1 = -1;
         }
+        __GENERATED_PEG__Memeoize_Pos__orExpression__ = pos;
         __GENERATED_PEG__Memeoize_End__orExpression__ = __res_1;
         if (__res_1 >= 0)
         {
@@ -211,7 +211,6 @@ namespace CSharpParser {
       }
       else
       {
-        __GENERATED_PEG__Memeoize_Pos__expression__ = pos;
         int __orEnd = __GENERATED_PEG__RULE__orExpression__(pos, ref __e, text);
         int __res_3;
         if (__orEnd >= 0)
@@ -231,6 +230,7 @@ namespace CSharpParser {
         {
           __res_3 = -1;
         }
+        __GENERATED_PEG__Memeoize_Pos__expression__ = pos;
         __GENERATED_PEG__Memeoize_End__expression__ = __res_3;
         if (__res_3 >= 0)
         {

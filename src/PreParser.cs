@@ -489,7 +489,6 @@ namespace CSharpParser
           result = __GENERATED_PEG__Memeoize_Res__braceExpression__;
         return __GENERATED_PEG__Memeoize_End__braceExpression__;
       }
-      __GENERATED_PEG__Memeoize_Pos__braceExpression__ = pos;
 
       NToken openToken = default(NToken);
       DirectiveExpression expr = null;
@@ -515,8 +514,8 @@ namespace CSharpParser
         }
 
         // The inner condition is parsed with the full expression rule, so brackets can nest. The
-        // memo of each rule keeps one position only, so nested calls overwrite each other's
-        // entries.
+        // memo of each rule keeps one position only and is written when the call ends, so an
+        // outer call's entry replaces those of the nested calls.
         int exprEnd = __GENERATED_PEG__RULE__expression__(exprStart, ref expr, text);
         if (exprEnd >= 0)
         {
@@ -540,6 +539,7 @@ namespace CSharpParser
         }
       }
 
+      __GENERATED_PEG__Memeoize_Pos__braceExpression__ = pos;
       __GENERATED_PEG__Memeoize_End__braceExpression__ = pos1;
       if (pos1 >= 0)
       {
@@ -564,7 +564,6 @@ namespace CSharpParser
           result = __GENERATED_PEG__Memeoize_Res__primaryExpression__;
         return __GENERATED_PEG__Memeoize_End__primaryExpression__;
       }
-      __GENERATED_PEG__Memeoize_Pos__primaryExpression__ = pos;
 
       // A failing alternative can write to inner before giving up; only the value from the
       // successful alternative is wrapped.
@@ -577,6 +576,7 @@ namespace CSharpParser
           pos1 = __GENERATED_PEG__RULE__braceExpression__(pos, ref inner, text);
       }
 
+      __GENERATED_PEG__Memeoize_Pos__primaryExpression__ = pos;
       __GENERATED_PEG__Memeoize_End__primaryExpression__ = pos1;
       if (pos1 >= 0)
       {
@@ -601,7 +601,6 @@ namespace CSharpParser
           result = __GENERATED_PEG__Memeoize_Res__unaryExpression__;
         return __GENERATED_PEG__Memeoize_End__unaryExpression__;
       }
-      __GENERATED_PEG__Memeoize_Pos__unaryExpression__ = pos;
 
       var operators = new List<NToken>();
       DirectiveExpression operand = null;
@@ -634,6 +633,7 @@ namespace CSharpParser
       // after it. A failing operand fails the whole rule even when "!" was read.
       int pos1 = __GENERATED_PEG__RULE__primaryExpression__(current, ref operand, text);
 
+      __GENERATED_PEG__Memeoize_Pos__unaryExpression__ = pos;
       __GENERATED_PEG__Memeoize_End__unaryExpression__ = pos1;
       if (pos1 >= 0)
       {
@@ -658,7 +658,6 @@ namespace CSharpParser
           result = __GENERATED_PEG__Memeoize_Res__equalityExpression__;
         return __GENERATED_PEG__Memeoize_End__equalityExpression__;
       }
-      __GENERATED_PEG__Memeoize_Pos__equalityExpression__ = pos;
 
       DirectiveExpression condition = null;
       List<Nemerle.Builtins.Tuple<NToken, DirectiveExpression>> conditions = null;
@@ -709,6 +708,7 @@ namespace CSharpParser
       else
         pos1 = -1;
 
+      __GENERATED_PEG__Memeoize_Pos__equalityExpression__ = pos;
       __GENERATED_PEG__Memeoize_End__equalityExpression__ = pos1;
       if (pos1 >= 0)
       {
