@@ -416,7 +416,7 @@ namespace CSharpParser
                                                 // two-character string in turn; the loop stops early
                                                 // on the first mismatch, and only a full run up to
                                                 // loopEnd counts as a match.
-                                                while (s8_pos < loopEnd && (int)("\x61\x73"[k]) == (int)text[s8_pos])
+                                                while (s8_pos < loopEnd && "\x61\x73"[k] == text[s8_pos])
                                                 {
                                                     s8_pos++;
                                                     k++;
@@ -445,7 +445,7 @@ namespace CSharpParser
                                                 loopEnd1 = s9_pos + 2;
                                                 if (loopEnd1 <= text.Length)
                                                 {
-                                                    while (s9_pos < loopEnd1 && (int)("\x69\x73"[k1]) == (int)text[s9_pos])
+                                                    while (s9_pos < loopEnd1 && "\x69\x73"[k1] == text[s9_pos])
                                                     {
                                                         s9_pos++;
                                                         k1++;
@@ -683,7 +683,7 @@ namespace CSharpParser
                         loopEnd = s1_pos + 2;
                         if (loopEnd <= text.Length)
                         {
-                            while (s1_pos < loopEnd && (int)("\x69\x6e"[k]) == (int)text[s1_pos])
+                            while (s1_pos < loopEnd && "\x69\x6e"[k] == text[s1_pos])
                             {
                                 s1_pos++;
                                 k++;
@@ -774,7 +774,7 @@ namespace CSharpParser
                             loopEnd = s1_pos + 2;
                             if (loopEnd <= text.Length)
                             {
-                                while (s1_pos < loopEnd && (int)("\x69\x6e"[k]) == (int)text[s1_pos])
+                                while (s1_pos < loopEnd && "\x69\x6e"[k] == text[s1_pos])
                                 {
                                     s1_pos++;
                                     k++;
@@ -1050,7 +1050,7 @@ namespace CSharpParser
                 int loopEnd = s1_pos + kw.Length;
                 if (loopEnd <= text.Length)
                 {
-                    while (s1_pos < loopEnd && (int)(kw[k]) == (int)text[s1_pos])
+                    while (s1_pos < loopEnd && kw[k] == text[s1_pos])
                     {
                         s1_pos++;
                         k++;
@@ -1185,7 +1185,7 @@ namespace CSharpParser
                     int loopEnd = s1_pos + word.Length;
                     if (loopEnd <= text.Length)
                     {
-                        while (s1_pos < loopEnd && (int)(word[k]) == (int)text[s1_pos])
+                        while (s1_pos < loopEnd && word[k] == text[s1_pos])
                         {
                             s1_pos++;
                             k++;
@@ -1574,7 +1574,7 @@ namespace CSharpParser
                     int loopEnd = s1_pos + 4;
                     if (loopEnd > text.Length)
                         break;
-                    while (s1_pos < loopEnd && (int)("\x66\x72\x6f\x6d"[k]) == (int)text[s1_pos])
+                    while (s1_pos < loopEnd && "\x66\x72\x6f\x6d"[k] == text[s1_pos])
                     {
                         s1_pos++;
                         k++;
@@ -1594,7 +1594,7 @@ namespace CSharpParser
                     int loopEnd1 = s2_pos + 6;
                     if (loopEnd1 > text.Length)
                         break;
-                    while (s2_pos < loopEnd1 && (int)("\x73\x65\x6c\x65\x63\x74"[k1]) == (int)text[s2_pos])
+                    while (s2_pos < loopEnd1 && "\x73\x65\x6c\x65\x63\x74"[k1] == text[s2_pos])
                     {
                         s2_pos++;
                         k1++;
