@@ -169,7 +169,7 @@ namespace CSharpParser
 
         private int __GENERATED_PEG__RULE__castSuffix_2__(int pos, ref Expr result, string text)
         {
-            char temp;
+            char ch;
             CSharpParser.Expr atypeex = null;
             Nemerle.Peg.NToken p1 = new Nemerle.Peg.NToken();
             int res;
@@ -198,9 +198,9 @@ namespace CSharpParser
                         // the input. Running out of input counts as a failure.
                         if (s1_el_pos < text.Length)
                         {
-                            temp = text[s1_el_pos];
+                            ch = text[s1_el_pos];
                             s1_el_pos++;
-                            if (temp == ')')
+                            if (ch == ')')
                             {
                                 __GENERATED_PEG__loc_0 = s1_el_pos;
                             }
@@ -237,7 +237,7 @@ namespace CSharpParser
 
         private int __GENERATED_PEG__RULE__castSuffix_3__(int pos, ref Expr result, string text)
         {
-            char temp;
+            char ch;
             CSharpParser.Expr atypeex = null;
             Nemerle.Peg.NToken p1 = new Nemerle.Peg.NToken();
             int res;
@@ -266,9 +266,9 @@ namespace CSharpParser
                         s1_el_pos = __GENERATED_PEG__loc_0_kw;
                         if (s1_el_pos < text.Length)
                         {
-                            temp = text[s1_el_pos];
+                            ch = text[s1_el_pos];
                             s1_el_pos++;
-                            if (temp == ')')
+                            if (ch == ')')
                             {
                                 __GENERATED_PEG__loc_0 = s1_el_pos;
                             }
@@ -290,10 +290,10 @@ namespace CSharpParser
                             s2_el_pos = __GENERATED_PEG__ochain_1;
                             if (s2_el_pos < text.Length)
                             {
-                                temp = text[s2_el_pos];
+                                ch = text[s2_el_pos];
                                 s2_el_pos++;
                                 // '~' is accepted as is, since it has no binary form.
-                                if (temp == '~')
+                                if (ch == '~')
                                 {
                                     __GENERATED_PEG__loc_2 = s2_el_pos;
                                 }
@@ -307,9 +307,9 @@ namespace CSharpParser
                                 s3_el_pos = __GENERATED_PEG__ochain_1;
                                 if (s3_el_pos < text.Length)
                                 {
-                                    temp = text[s3_el_pos];
+                                    ch = text[s3_el_pos];
                                     s3_el_pos++;
-                                    if (temp == '!')
+                                    if (ch == '!')
                                     {
                                         __GENERATED_PEG__loc_4 = s3_el_pos;
                                     }
@@ -323,9 +323,9 @@ namespace CSharpParser
                                     s4_el_pos = __GENERATED_PEG__loc_4;
                                     if (s4_el_pos < text.Length)
                                     {
-                                        temp = text[s4_el_pos];
+                                        ch = text[s4_el_pos];
                                         s4_el_pos++;
-                                        if (temp == '=')
+                                        if (ch == '=')
                                         {
                                             __GENERATED_PEG__loc_6 = s4_el_pos;
                                         }
@@ -348,9 +348,9 @@ namespace CSharpParser
                                     s5_el_pos = __GENERATED_PEG__ochain_1;
                                     if (s5_el_pos < text.Length)
                                     {
-                                        temp = text[s5_el_pos];
+                                        ch = text[s5_el_pos];
                                         s5_el_pos++;
-                                        if (temp == '&')
+                                        if (ch == '&')
                                         {
                                             __GENERATED_PEG__loc_7 = s5_el_pos;
                                         }
@@ -364,9 +364,9 @@ namespace CSharpParser
                                         s6_el_pos = __GENERATED_PEG__loc_7;
                                         if (s6_el_pos < text.Length)
                                         {
-                                            temp = text[s6_el_pos];
+                                            ch = text[s6_el_pos];
                                             s6_el_pos++;
-                                            if (temp == '&')
+                                            if (ch == '&')
                                             {
                                                 __GENERATED_PEG__loc_9 = s6_el_pos;
                                             }
@@ -388,11 +388,11 @@ namespace CSharpParser
                                         s7_el_pos = __GENERATED_PEG__ochain_1;
                                         if (s7_el_pos < text.Length)
                                         {
-                                            temp = text[s7_el_pos];
+                                            ch = text[s7_el_pos];
                                             s7_el_pos++;
                                             // An opening parenthesis after ')' is accepted as the
                                             // start of a parenthesised operand.
-                                            if (temp == '(')
+                                            if (ch == '(')
                                             {
                                                 __GENERATED_PEG__loc_10 = s7_el_pos;
                                             }
@@ -469,13 +469,13 @@ namespace CSharpParser
                                             // skips the identifier check.
                                             if (__GENERATED_PEG__loc_16 >= 0 && __GENERATED_PEG__loc_16 < text.Length)
                                             {
-                                                temp = text[__GENERATED_PEG__loc_16];
+                                                ch = text[__GENERATED_PEG__loc_16];
                                                 // Only one character is examined, so this test
                                                 // stands for "an identifier starts here" without
                                                 // consuming the whole identifier. The branch only
                                                 // checks what follows the parenthesis; it does not
                                                 // take part in the result position.
-                                                if (IsIdentifierStartChar(temp))
+                                                if (IsIdentifierStartChar(ch))
                                                 {
                                                     __GENERATED_PEG__loc_17 = __GENERATED_PEG__loc_16 + 1;
                                                 }
@@ -488,11 +488,11 @@ namespace CSharpParser
                                                 s11_el_pos = __GENERATED_PEG__ochain_1;
                                                 if (s11_el_pos < text.Length)
                                                 {
-                                                    temp = text[s11_el_pos];
+                                                    ch = text[s11_el_pos];
                                                     s11_el_pos++;
                                                     // '@' is accepted as the start of a verbatim
                                                     // identifier or string.
-                                                    if (temp == '@')
+                                                    if (ch == '@')
                                                     {
                                                         __GENERATED_PEG__loc_18 = s11_el_pos;
                                                     }
@@ -561,7 +561,7 @@ namespace CSharpParser
 
         private int __GENERATED_PEG__RULE__castOperator__(int pos, ref Nemerle.Peg.Located result, string text)
         {
-            char temp;
+            char ch;
             Nemerle.Peg.NToken p1 = new Nemerle.Peg.NToken();
             CSharpParser.Expr ex = null;
             int res;
@@ -582,11 +582,11 @@ namespace CSharpParser
                     s1_el_pos = pos;
                     if (s1_el_pos < text.Length)
                     {
-                        temp = text[s1_el_pos];
+                        ch = text[s1_el_pos];
                         s1_el_pos++;
                         // The cast must begin with '(' exactly at pos, with no whitespace before
                         // it.
-                        if (temp == '(')
+                        if (ch == '(')
                         {
                             __GENERATED_PEG__loc_0 = s1_el_pos;
                         }
