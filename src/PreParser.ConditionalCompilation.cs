@@ -24,7 +24,7 @@ namespace CSharpParser {
       }
       else
       {
-        int __res_1;
+        int __res;
         int __firstEnd = __GENERATED_PEG__RULE__equalityExpression__(pos, ref first, text);
         if (__firstEnd >= 0)
         {
@@ -80,15 +80,15 @@ namespace CSharpParser {
             rest.Add(new Nemerle.Builtins.Tuple<Nemerle.Peg.NToken, DirectiveExpression>(__separator, __elem));
             __rep_Pos = __loop_Pos;
           }
-          __res_1 = __rep_Pos;
+          __res = __rep_Pos;
         }
         else
         {
-          __res_1 = -1;
+          __res = -1;
         }
         __GENERATED_PEG__Memeoize_Pos__andExpression__ = pos;
-        __GENERATED_PEG__Memeoize_End__andExpression__ = __res_1;
-        if (__res_1 >= 0)
+        __GENERATED_PEG__Memeoize_End__andExpression__ = __res;
+        if (__res >= 0)
         {
           result = andExpression(first, rest);
           __GENERATED_PEG__Memeoize_Res__andExpression__ = result;
@@ -99,7 +99,7 @@ namespace CSharpParser {
           // and the value never decreases.
           __GENERATED_PEG__MaxRollback___andExpression__ = pos;
         }
-        __GENERATED_PEG__Result = __res_1;
+        __GENERATED_PEG__Result = __res;
       }
       return __GENERATED_PEG__Result;
     }
@@ -124,7 +124,7 @@ namespace CSharpParser {
       }
       else
       {
-        int __res_1;
+        int __res;
         // Operands are andExpression, so "&&" binds tighter than "||". For "A||B&&C", first is A
         // and rest holds one pair whose operand is B&&C.
         int __firstEnd = __GENERATED_PEG__RULE__andExpression__(pos, ref first, text);
@@ -170,15 +170,15 @@ namespace CSharpParser {
             rest.Add(new Nemerle.Builtins.Tuple<Nemerle.Peg.NToken, DirectiveExpression>(__separator, __elem));
             __rep_Pos = __loop_Pos;
           }
-          __res_1 = __rep_Pos;
+          __res = __rep_Pos;
         }
         else
         {
-          __res_1 = -1;
+          __res = -1;
         }
         __GENERATED_PEG__Memeoize_Pos__orExpression__ = pos;
-        __GENERATED_PEG__Memeoize_End__orExpression__ = __res_1;
-        if (__res_1 >= 0)
+        __GENERATED_PEG__Memeoize_End__orExpression__ = __res;
+        if (__res >= 0)
         {
           result = orExpression(first, rest);
           __GENERATED_PEG__Memeoize_Res__orExpression__ = result;
@@ -187,7 +187,7 @@ namespace CSharpParser {
         {
           __GENERATED_PEG__MaxRollback___orExpression__ = pos;
         }
-        __GENERATED_PEG__Result = __res_1;
+        __GENERATED_PEG__Result = __res;
       }
       return __GENERATED_PEG__Result;
     }
@@ -212,7 +212,7 @@ namespace CSharpParser {
       else
       {
         int __orEnd = __GENERATED_PEG__RULE__orExpression__(pos, ref __e, text);
-        int __res_3;
+        int __res;
         if (__orEnd >= 0)
         {
           int __afterWs = __orEnd;
@@ -224,15 +224,15 @@ namespace CSharpParser {
               break;
             }
           }
-          __res_3 = __afterWs;
+          __res = __afterWs;
         }
         else
         {
-          __res_3 = -1;
+          __res = -1;
         }
         __GENERATED_PEG__Memeoize_Pos__expression__ = pos;
-        __GENERATED_PEG__Memeoize_End__expression__ = __res_3;
-        if (__res_3 >= 0)
+        __GENERATED_PEG__Memeoize_End__expression__ = __res;
+        if (__res >= 0)
         {
           result = expression(__e);
           __GENERATED_PEG__Memeoize_Res__expression__ = result;
@@ -241,7 +241,7 @@ namespace CSharpParser {
         {
           __GENERATED_PEG__MaxRollback___expression__ = pos;
         }
-        __GENERATED_PEG__Result = __res_3;
+        __GENERATED_PEG__Result = __res;
       }
       return __GENERATED_PEG__Result;
     }
@@ -278,7 +278,7 @@ namespace CSharpParser {
         {
           __start = new Nemerle.Peg.NToken(pos, __keywordEnd);
         }
-        int __res_1 = -1;
+        int __res = -1;
         if (__keywordEnd >= 0)
         {
           int __spaceEnd = __GENERATED_PEG__RULE__S__(__keywordEnd, text);
@@ -331,24 +331,24 @@ namespace CSharpParser {
               }
               // Only the sign of the lookahead matters. The match ends at the expression's end, so
               // the line break or comment is left for the caller.
-              __res_1 = __lookahead < 0 ? -1 : __exprEnd;
+              __res = __lookahead < 0 ? -1 : __exprEnd;
             }
           }
         }
-        __GENERATED_PEG__Memeoize_End__elifDirective__ = __res_1;
-        if (__res_1 >= 0)
+        __GENERATED_PEG__Memeoize_End__elifDirective__ = __res;
+        if (__res >= 0)
         {
           result = elifDirective(__start, __expr);
           // Location runs from the keyword through the expression, including the spaces the
           // expression consumed after its last operand.
-          result.Location = new Nemerle.Peg.Location(_parsingSource, __start.StartPos, __res_1);
+          result.Location = new Nemerle.Peg.Location(_parsingSource, __start.StartPos, __res);
           __GENERATED_PEG__Memeoize_Res__elifDirective__ = result;
         }
         else if (__GENERATED_PEG__MaxRollback___elifDirective__ < pos)
         {
           __GENERATED_PEG__MaxRollback___elifDirective__ = pos;
         }
-        __GENERATED_PEG__Result = __res_1;
+        __GENERATED_PEG__Result = __res;
       }
       return __GENERATED_PEG__Result;
     }
@@ -385,7 +385,7 @@ namespace CSharpParser {
         {
           __start = new Nemerle.Peg.NToken(pos, __keywordEnd);
         }
-        int __res_24 = -1;
+        int __res = -1;
         if (__keywordEnd >= 0)
         {
           // Unlike #elif, no S rule is called here, so zero spaces are allowed and "else" followed
@@ -434,10 +434,10 @@ namespace CSharpParser {
             __lookahead = __lineEnd;
           }
           // The match ends after the trailing spaces but before the line break or comment.
-          __res_24 = __lookahead < 0 ? -1 : __afterWs;
+          __res = __lookahead < 0 ? -1 : __afterWs;
         }
-        __GENERATED_PEG__Memeoize_End__elseDirective__ = __res_24;
-        if (__res_24 >= 0)
+        __GENERATED_PEG__Memeoize_End__elseDirective__ = __res;
+        if (__res >= 0)
         {
           result = elseDirective(__start);
           // Location covers only the keyword, not the trailing spaces that the returned end
@@ -449,7 +449,7 @@ namespace CSharpParser {
         {
           __GENERATED_PEG__MaxRollback___elseDirective__ = pos;
         }
-        __GENERATED_PEG__Result = __res_24;
+        __GENERATED_PEG__Result = __res;
       }
       return __GENERATED_PEG__Result;
     }
@@ -483,7 +483,7 @@ namespace CSharpParser {
         {
           __start = new Nemerle.Peg.NToken(pos, __keywordEnd);
         }
-        int __res_26 = -1;
+        int __res = -1;
         if (__keywordEnd >= 0)
         {
           int __afterWs = __keywordEnd;
@@ -529,10 +529,10 @@ namespace CSharpParser {
           {
             __lookahead = __lineEnd;
           }
-          __res_26 = __lookahead < 0 ? -1 : __afterWs;
+          __res = __lookahead < 0 ? -1 : __afterWs;
         }
-        __GENERATED_PEG__Memeoize_End__endifDirective__ = __res_26;
-        if (__res_26 >= 0)
+        __GENERATED_PEG__Memeoize_End__endifDirective__ = __res;
+        if (__res >= 0)
         {
           result = endifDirective(__start);
           // As with #else, Location covers only the keyword.
@@ -543,7 +543,7 @@ namespace CSharpParser {
         {
           __GENERATED_PEG__MaxRollback___endifDirective__ = pos;
         }
-        __GENERATED_PEG__Result = __res_26;
+        __GENERATED_PEG__Result = __res;
       }
       return __GENERATED_PEG__Result;
     }
@@ -578,7 +578,7 @@ namespace CSharpParser {
         {
           __start = new Nemerle.Peg.NToken(pos, __keywordEnd);
         }
-        int __res_29 = -1;
+        int __res = -1;
         if (__keywordEnd >= 0)
         {
           int __spaceEnd = __GENERATED_PEG__RULE__S__(__keywordEnd, text);
@@ -622,23 +622,23 @@ namespace CSharpParser {
               {
                 __lookahead = __lineEnd;
               }
-              __res_29 = __lookahead < 0 ? -1 : __symbolEnd;
+              __res = __lookahead < 0 ? -1 : __symbolEnd;
             }
           }
         }
-        __GENERATED_PEG__Memeoize_End__defineDirective__ = __res_29;
-        if (__res_29 >= 0)
+        __GENERATED_PEG__Memeoize_End__defineDirective__ = __res;
+        if (__res >= 0)
         {
           result = defineDirective(__start, __symbol);
           // Location runs to the returned end, so it includes the symbol's trailing spaces.
-          result.Location = new Nemerle.Peg.Location(_parsingSource, __start.StartPos, __res_29);
+          result.Location = new Nemerle.Peg.Location(_parsingSource, __start.StartPos, __res);
           __GENERATED_PEG__Memeoize_Res__defineDirective__ = result;
         }
         else if (__GENERATED_PEG__MaxRollback___defineDirective__ < pos)
         {
           __GENERATED_PEG__MaxRollback___defineDirective__ = pos;
         }
-        __GENERATED_PEG__Result = __res_29;
+        __GENERATED_PEG__Result = __res;
       }
       return __GENERATED_PEG__Result;
     }
@@ -670,7 +670,7 @@ namespace CSharpParser {
           // returned end but not toward the symbol's text.
           __symbol = new Nemerle.Peg.NToken(pos, __bodyEnd);
         }
-        int __res_30;
+        int __res;
         if (__bodyEnd >= 0)
         {
           int __afterWs = __bodyEnd;
@@ -682,14 +682,14 @@ namespace CSharpParser {
               break;
             }
           }
-          __res_30 = __afterWs;
+          __res = __afterWs;
         }
         else
         {
-          __res_30 = -1;
+          __res = -1;
         }
-        __GENERATED_PEG__Memeoize_End__symbol__ = __res_30;
-        if (__res_30 >= 0)
+        __GENERATED_PEG__Memeoize_End__symbol__ = __res;
+        if (__res >= 0)
         {
           result = symbol(__symbol);
           __GENERATED_PEG__Memeoize_Res__symbol__ = result;
@@ -698,7 +698,7 @@ namespace CSharpParser {
         {
           __GENERATED_PEG__MaxRollback___symbol__ = pos;
         }
-        __GENERATED_PEG__Result = __res_30;
+        __GENERATED_PEG__Result = __res;
       }
       return __GENERATED_PEG__Result;
     }
@@ -733,7 +733,7 @@ namespace CSharpParser {
         {
           __start = new Nemerle.Peg.NToken(pos, __keywordEnd);
         }
-        int __res_32 = -1;
+        int __res = -1;
         if (__keywordEnd >= 0)
         {
           int __spaceEnd = __GENERATED_PEG__RULE__S__(__keywordEnd, text);
@@ -778,24 +778,24 @@ namespace CSharpParser {
               {
                 __lookahead = __lineEnd;
               }
-              __res_32 = __lookahead < 0 ? -1 : __symbolEnd;
+              __res = __lookahead < 0 ? -1 : __symbolEnd;
             }
           }
         }
-        __GENERATED_PEG__Memeoize_End__undefDirective__ = __res_32;
-        if (__res_32 >= 0)
+        __GENERATED_PEG__Memeoize_End__undefDirective__ = __res;
+        if (__res >= 0)
         {
           result = undefDirective(__start, __symbol);
           // Location runs from the keyword to the returned end, including the symbol's trailing
           // spaces.
-          result.Location = new Nemerle.Peg.Location(_parsingSource, __start.StartPos, __res_32);
+          result.Location = new Nemerle.Peg.Location(_parsingSource, __start.StartPos, __res);
           __GENERATED_PEG__Memeoize_Res__undefDirective__ = result;
         }
         else if (__GENERATED_PEG__MaxRollback___undefDirective__ < pos)
         {
           __GENERATED_PEG__MaxRollback___undefDirective__ = pos;
         }
-        __GENERATED_PEG__Result = __res_32;
+        __GENERATED_PEG__Result = __res;
       }
       return __GENERATED_PEG__Result;
     }
