@@ -59,22 +59,21 @@ public partial class PreParser
     // follows must reject that case.
     if (pos2 + 4 <= text.Length && text[pos2] == 'e' && text[pos2 + 1] == 'l' && text[pos2 + 2] == 'i' && text[pos2 + 3] == 'f')
       lastPos = pos2 + 4;
-    int result = lastPos;
-    if (result < 0)
+    if (lastPos < 0)
       return -1;
     // Whatever S accepts is required between the keyword and the expression, so "elif" directly
     // followed by the expression does not match here.
-    int result2 = __GENERATED_PEG__RULE__S__(result, text);
-    if (result2 < 0)
+    int spaceEnd = __GENERATED_PEG__RULE__S__(lastPos, text);
+    if (spaceEnd < 0)
       return -1;
-    int result3 = __GENERATED_PEG__RULE__expression__(result2, text);
-    if (result3 < 0)
+    int exprEnd = __GENERATED_PEG__RULE__expression__(spaceEnd, text);
+    if (exprEnd < 0)
       return -1;
 
     // This is the same terminator check used by every directive rule. It accepts a line break,
     // then a comment, then the end of the text.
     int endPos = -1;
-    pos2 = result3;
+    pos2 = exprEnd;
     if (pos2 < text.Length)
     {
       ch = text[pos2];
@@ -91,13 +90,13 @@ public partial class PreParser
     }
     if (endPos < 0)
     {
-      endPos = __GENERATED_PEG__RULE__comment__(result3, text);
+      endPos = __GENERATED_PEG__RULE__comment__(exprEnd, text);
       if (endPos < 0)
-        endPos = result3 < text.Length ? -1 : result3;
+        endPos = exprEnd < text.Length ? -1 : exprEnd;
     }
     // The line-end check is only a lookahead. The rule returns the position before the line break
     // or comment, so the caller still has to consume the terminator itself.
-    return endPos < 0 ? -1 : result3;
+    return endPos < 0 ? -1 : exprEnd;
   }
 
   private int __GENERATED_PEG__RULE__elseDirective__(int pos, string text)
@@ -124,12 +123,11 @@ public partial class PreParser
     }
     // Because only whitespace is skipped, "elsewhere" fails: the 'w' is neither whitespace nor a
     // terminator.
-    int result = lastPos;
-    if (result < 0)
+    if (lastPos < 0)
       return -1;
 
     int endPos = -1;
-    pos2 = result;
+    pos2 = lastPos;
     if (pos2 < text.Length)
     {
       ch = text[pos2];
@@ -145,11 +143,11 @@ public partial class PreParser
     }
     if (endPos < 0)
     {
-      endPos = __GENERATED_PEG__RULE__comment__(result, text);
+      endPos = __GENERATED_PEG__RULE__comment__(lastPos, text);
       if (endPos < 0)
-        endPos = result < text.Length ? -1 : result;
+        endPos = lastPos < text.Length ? -1 : lastPos;
     }
-    return endPos < 0 ? -1 : result;
+    return endPos < 0 ? -1 : lastPos;
   }
 
   private int __GENERATED_PEG__RULE__endifDirective__(int pos, string text)
@@ -174,12 +172,11 @@ public partial class PreParser
         pos2++;
       }
     }
-    int result = lastPos;
-    if (result < 0)
+    if (lastPos < 0)
       return -1;
 
     int endPos = -1;
-    pos2 = result;
+    pos2 = lastPos;
     if (pos2 < text.Length)
     {
       ch = text[pos2];
@@ -195,11 +192,11 @@ public partial class PreParser
     }
     if (endPos < 0)
     {
-      endPos = __GENERATED_PEG__RULE__comment__(result, text);
+      endPos = __GENERATED_PEG__RULE__comment__(lastPos, text);
       if (endPos < 0)
-        endPos = result < text.Length ? -1 : result;
+        endPos = lastPos < text.Length ? -1 : lastPos;
     }
-    return endPos < 0 ? -1 : result;
+    return endPos < 0 ? -1 : lastPos;
   }
 
   private int __GENERATED_PEG__RULE__defineDirective__(int pos, string text)
@@ -212,21 +209,20 @@ public partial class PreParser
     if (pos2 + 6 <= text.Length && text[pos2] == 'd' && text[pos2 + 1] == 'e' && text[pos2 + 2] == 'f'
         && text[pos2 + 3] == 'i' && text[pos2 + 4] == 'n' && text[pos2 + 5] == 'e')
       lastPos = pos2 + 6;
-    int result = lastPos;
-    if (result < 0)
+    if (lastPos < 0)
       return -1;
     // The separator after "define" is mandatory in the same way as for elif.
-    int result2 = __GENERATED_PEG__RULE__S__(result, text);
-    if (result2 < 0)
+    int spaceEnd = __GENERATED_PEG__RULE__S__(lastPos, text);
+    if (spaceEnd < 0)
       return -1;
     // symbol already swallows trailing whitespace, so the terminator check below starts at the
     // line break or comment.
-    int result3 = __GENERATED_PEG__RULE__symbol__(result2, text);
-    if (result3 < 0)
+    int symbolEnd = __GENERATED_PEG__RULE__symbol__(spaceEnd, text);
+    if (symbolEnd < 0)
       return -1;
 
     int endPos = -1;
-    pos2 = result3;
+    pos2 = symbolEnd;
     if (pos2 < text.Length)
     {
       ch = text[pos2];
@@ -242,11 +238,11 @@ public partial class PreParser
     }
     if (endPos < 0)
     {
-      endPos = __GENERATED_PEG__RULE__comment__(result3, text);
+      endPos = __GENERATED_PEG__RULE__comment__(symbolEnd, text);
       if (endPos < 0)
-        endPos = result3 < text.Length ? -1 : result3;
+        endPos = symbolEnd < text.Length ? -1 : symbolEnd;
     }
-    return endPos < 0 ? -1 : result3;
+    return endPos < 0 ? -1 : symbolEnd;
   }
 
   private int __GENERATED_PEG__RULE__identifierBody__(int pos, string text)
@@ -272,12 +268,11 @@ public partial class PreParser
         }
       }
     }
-    int result = lastPos;
-    if (result < 0)
+    if (lastPos < 0)
       return -1;
     // Zero or more part characters may follow the start character, so a one-character identifier
     // is valid.
-    int pos3 = result;
+    int pos3 = lastPos;
     while (true)
     {
       // The loop stops at the first position where the part rule fails, and the identifier ends
@@ -292,13 +287,13 @@ public partial class PreParser
 
   private int __GENERATED_PEG__RULE__symbol__(int pos, string text)
   {
-    int result = __GENERATED_PEG__RULE__identifierBody__(pos, text);
-    if (result < 0)
+    int bodyEnd = __GENERATED_PEG__RULE__identifierBody__(pos, text);
+    if (bodyEnd < 0)
       return -1;
     // Trailing whitespace is consumed here so the directive rules do not have to skip it
     // themselves.
     int lastPos = -1;
-    int pos2 = result;
+    int pos2 = bodyEnd;
     while (true)
     {
       lastPos = pos2;
@@ -321,20 +316,19 @@ public partial class PreParser
     int pos2 = pos;
     if (pos2 + 5 <= text.Length && text[pos2] == 'u' && text[pos2 + 1] == 'n' && text[pos2 + 2] == 'd' && text[pos2 + 3] == 'e' && text[pos2 + 4] == 'f')
       lastPos = pos2 + 5;
-    int result = lastPos;
-    if (result < 0)
+    if (lastPos < 0)
       return -1;
     // undef follows define exactly: keyword, mandatory separator, symbol, then the terminator
     // lookahead.
-    int result2 = __GENERATED_PEG__RULE__S__(result, text);
-    if (result2 < 0)
+    int spaceEnd = __GENERATED_PEG__RULE__S__(lastPos, text);
+    if (spaceEnd < 0)
       return -1;
-    int result3 = __GENERATED_PEG__RULE__symbol__(result2, text);
-    if (result3 < 0)
+    int symbolEnd = __GENERATED_PEG__RULE__symbol__(spaceEnd, text);
+    if (symbolEnd < 0)
       return -1;
 
     int endPos = -1;
-    pos2 = result3;
+    pos2 = symbolEnd;
     if (pos2 < text.Length)
     {
       ch = text[pos2];
@@ -350,11 +344,11 @@ public partial class PreParser
     }
     if (endPos < 0)
     {
-      endPos = __GENERATED_PEG__RULE__comment__(result3, text);
+      endPos = __GENERATED_PEG__RULE__comment__(symbolEnd, text);
       if (endPos < 0)
-        endPos = result3 < text.Length ? -1 : result3;
+        endPos = symbolEnd < text.Length ? -1 : symbolEnd;
     }
-    return endPos < 0 ? -1 : result3;
+    return endPos < 0 ? -1 : symbolEnd;
   }
 
   private int __GENERATED_PEG__RULE__fileName__(int pos, string text)
@@ -364,11 +358,10 @@ public partial class PreParser
     // A file name must open with a double quote at pos itself. Leading whitespace is not skipped.
     if (pos2 < text.Length && text[pos2] == '"')
       lastPos = pos2 + 1;
-    int result = lastPos;
-    if (result < 0)
+    if (lastPos < 0)
       return -1;
 
-    int pos3 = result;
+    int pos3 = lastPos;
     // No escape sequences are recognized. The first '"' closes the name, so an empty name "" is
     // accepted.
     while (pos3 < text.Length)
